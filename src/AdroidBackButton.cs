@@ -1,0 +1,62 @@
+using UnityEngine;
+
+public class AdroidBackButton : MonoBehaviour 
+{
+	public string action;
+
+	public GameMenuController control;
+	public MMController MMcontrol;
+	public TutorialGameController tutcontrol;
+	public BongoMenu BongoControl;
+	public TrackController TrackControl;
+
+	void Update()
+	{
+
+		// GetKey fires on every frame the key is held, so the chosen action can repeat.
+		if(Application.platform == RuntimePlatform.Android)
+		{
+			if (Input.GetKey(KeyCode.Escape))
+			{
+				switch (action) {
+				case "back":
+					if (control)
+						control.Invoke("BackAction", 0.0f);
+					break;
+				case "exit":
+					if (MMcontrol)
+						MMcontrol.SwitchTo("Exit");
+					break;
+
+				case "GameMenu":
+					if (tutcontrol)
+						tutcontrol.Invoke("BackToMainAction", 0.0f);
+					break;
+				case "Bongo":
+					if (BongoControl)
+						BongoControl.Invoke("BackToMenuAction", 0.0f);
+					break;
+				case "Track":
+					if (TrackControl)
+						TrackControl.Invoke("BackAction", 0.0f);
+					break;
+
+				// An unknown action quits the app.
+				default:
+					Application.Quit();
+					break;
+				}
+			}
+		}
+
+		// Runs on every platform; at a count of 7 it shows the ad and resets the count to 1, so
+		// six more visits come before the next one.
+		if(GlobalAdvert.FullScreenAdv % 7 == 0 ) {
+		   Debug.Log("Reklama juz:  " + GlobalAdvert.FullScreenAdv); 
+		   AdMobStarterDK.ShowFullscreen(); // tu wyswietla reklame
+		   GlobalAdvert.FullScreenAdv = 1;
+		   Debug.Log("Reklama minela:  " + GlobalAdvert.FullScreenAdv);
+		}
+
+	}
+}
