@@ -173,6 +173,7 @@ public class GameContent {
     	PlayerPrefs.SetInt("gold", gold);
         PlayerPrefs.SetInt("diamonds", diamonds);
         PlayerPrefs.SetInt("food", food);
+        PlayerPrefs.SetInt("coconuts", coconuts);
         
         PlayerPrefs.SetInt("LastAnimal", (int)playerAnimal);
         PlayerPrefs.SetInt("LastHair", hairId);
@@ -246,6 +247,7 @@ public class GameContent {
     	gold = PlayerPrefs.GetInt("gold");
         diamonds = PlayerPrefs.GetInt("diamonds");
         food = PlayerPrefs.GetInt("food");
+        coconuts = PlayerPrefs.GetInt("coconuts");
         playerAnimal = (AnimalType) PlayerPrefs.GetInt("LastAnimal", 0);
         hairId = PlayerPrefs.GetInt("LastHair", 0);
         
@@ -280,8 +282,7 @@ public class GameContent {
 			PlayerPrefs.GetInt("VULTURE_Thirst"),//35
 			0,
 			true,true,(AnimalState)PlayerPrefs.GetInt("VULTURE_State")));
-		// Uses 0.1 for posY where New uses 0.2, so the hippo sits differently after a reload.
-		animals.Add(AnimalType.HIPO,new Animal("hipo","HIPPO",AnimalType.HIPO,0.1f,
+		animals.Add(AnimalType.HIPO,new Animal("hipo","HIPPO",AnimalType.HIPO,0.2f,
 			PlayerPrefs.GetInt("HIPPO_Agility"),//25
 			PlayerPrefs.GetInt("HIPPO_Strenght"),//15
 			PlayerPrefs.GetInt("HIPPO_Hunger",4320),//4320

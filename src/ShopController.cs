@@ -7,6 +7,9 @@ public class ShopController : MonoBehaviour {
 	public TextMesh appleTM;
 	public TextMesh cocountTM;
 
+	// The shop starts itself with its scene.
+	void Start () { InitShop(); }
+
 	// sluzy do zainicjowania stanu sklepu
 	public void InitShop ()
 	{

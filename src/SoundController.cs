@@ -18,12 +18,13 @@ public class SoundController : MonoBehaviour {
     run.volume = volume;
 	jump.volume = volume;
 	
-    // Only four sources mute here; collectOther and jump stay audible.
     if (GlobalOptions.muted) {
       BGM.mute = true;
       crash.mute = true;
       collect.mute = true;
+      collectOther.mute = true;
       run.mute = true;
+      jump.mute = true;
     }
     // Music starts even when muted.
     BGM.Play ();
@@ -75,20 +76,24 @@ public class SoundController : MonoBehaviour {
   }
 
   /// <summary>
-  /// True unmutes the four sources and false mutes them. collectOther and jump are untouched.
+  /// True unmutes every source and false mutes them.
   /// </summary>
   public void Mute (bool m) {
     if (m) {
       BGM.mute = false;
       crash.mute = false;
       collect.mute = false;
+      collectOther.mute = false;
       run.mute = false;
+      jump.mute = false;
     }
     else {
       BGM.mute = true;
       crash.mute = true;
       collect.mute = true;
+      collectOther.mute = true;
       run.mute = true;
+      jump.mute = true;
     }
   }
 }
