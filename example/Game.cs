@@ -241,11 +241,7 @@ public static class Game
 
     static void Tutorial()
     {
-        Camera cam = MenuCamera("Main Camera", 0);
-        GameObject to = Obj("TutorialGameController", null, 0, 0, 0);
-        TutorialGameController tut = to.AddComponent<TutorialGameController>();
-        Fader(to, cam);
-        Text("TutorialTitle", null, 0, 3, "Tutorial");
+        TutorialGameController tut = Menu<TutorialGameController>("Tutorial");
         Movie movie = Obj("Movie", null, 0, 0, 0).AddComponent<Movie>();
         movie.intro_mp3 = Audio("Intro", movie.transform);
         movie.outro_mp3 = Audio("Outro", movie.transform);
@@ -254,22 +250,28 @@ public static class Game
 
     static void Bongo()
     {
+        Back("Bongo").BongoControl = Menu<BongoMenu>("Bongo");
+    }
+
+    // A camera, the scene's script with its SceneFade, and a title.
+    static T Menu<T>(string title) where T : MonoBehaviour
+    {
         Camera cam = MenuCamera("Main Camera", 0);
-        GameObject bo = Obj("BongoMenu", null, 0, 0, 0);
-        BongoMenu menu = bo.AddComponent<BongoMenu>();
-        Fader(bo, cam);
-        Text("BongoTitle", null, 0, 3, "Bongo");
-        Back("Bongo").BongoControl = menu;
+        GameObject go = Obj(typeof(T).Name, null, 0, 0, 0);
+        T script = go.AddComponent<T>();
+        Fader(go, cam);
+        Text(title + "Title", null, 0, 3, title);
+        return script;
     }
 
     static void Level(int n)
     {
-        // The track: points named "000".."099" so that sorting by name gives running order.
+        // The track: points named "000".."023" so that sorting by name gives running order.
         Transform track = Obj("Track", null, 0, 0, 0).transform;
-        for (int i = 0; i < 100; i++)
+        for (int i = 0; i < 24; i++)
         {
-            float a = i * 2 * Mathf.PI / 100;
-            Obj(i.ToString("000"), track, 150 * Mathf.Cos(a), 0, 150 * Mathf.Sin(a));
+            float a = i * 2 * Mathf.PI / 24;
+            Obj(i.ToString("000"), track, 40 * Mathf.Cos(a), 0, 40 * Mathf.Sin(a));
         }
 
         GameObject gco = Obj("GameController", null, 0, 0, 0);
@@ -377,8 +379,7 @@ public static class Game
         Transform pause = Obj("PauseOverlay", ui, 0, 0, 3).transform;
         Text("PauseTitle", pause, 0, 2.5f, "Paused");
         UIButton("ContinueAction", pause, 0, 1);
-        UIButton("RetryAction", pause, 0, -0.5f);
-        UIButton("BackToMainAction", pause, 0, -2);
+        UIButton("BackToMainAction", pause, 0, -1);
         c.pauseOverlay = pause.gameObject;
 
         Transform revive = Obj("ReviveOverlay", ui, 0, 0, 3).transform;

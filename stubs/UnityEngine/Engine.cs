@@ -43,7 +43,6 @@ namespace UnityEngine
             Input.multiTouchEnabled = true;
             Time.timeScale = 1;
             Time.time = Time.deltaTime = Time.realtimeSinceStartup = 0;
-            Time.frameCount = 0;
             Application.targetFrameRate = -1;
             Application.loadedLevelName = null;
             Screen.width = 1280;
@@ -274,7 +273,6 @@ namespace UnityEngine
 
         internal static void Frame()
         {
-            Time.frameCount++;
             Time.deltaTime = Step * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.realtimeSinceStartup += Step;
@@ -383,7 +381,6 @@ namespace UnityEngine
             invokes.RemoveAll(p => p.target.destroyed);
             contacts.Clear();
             Application.loadedLevelName = sceneNames[index];
-            Application.loadedLevel = index;
             building++;
             try { sceneBuilders[index](); }
             finally { building--; }

@@ -130,7 +130,6 @@ namespace UnityEngine
         public Animation animation { get { return GetComponent<Animation>(); } }
         public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
         public GUIText guiText { get { return GetComponent<GUIText>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
 
         public static GameObject Find(string name)
         {
@@ -171,7 +170,6 @@ namespace UnityEngine
         public Animation animation { get { return gameObject.animation; } }
         public GUITexture guiTexture { get { return gameObject.guiTexture; } }
         public GUIText guiText { get { return gameObject.guiText; } }
-        public Camera camera { get { return gameObject.camera; } }
 
         // Called on a copy made by Instantiate, to give it its own inner state.
         internal virtual void OnCopied() { }

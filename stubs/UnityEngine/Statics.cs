@@ -9,13 +9,12 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { WindowsEditor, Android }
+    public enum RuntimePlatform { Android }
 
     public static class Application
     {
         public static int targetFrameRate = -1;
         public static string loadedLevelName { get; internal set; }
-        public static int loadedLevel { get; internal set; }
         // The device the game is built for.
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 
@@ -47,11 +46,10 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
-        public static int frameCount { get; internal set; }
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public enum KeyCode { None, Escape, Return, Space }
+    public enum KeyCode { Escape }
 
     public struct Touch
     {
@@ -170,8 +168,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Data[key] = value; }
         public static void SetFloat(string key, float value) { Data[key] = value; }
         public static void SetString(string key, string value) { Data[key] = value; }
-        public static bool HasKey(string key) { return Data.ContainsKey(key); }
-        public static void DeleteAll() { Data.Clear(); }
 
         public static void Save()
         {
