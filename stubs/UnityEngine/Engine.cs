@@ -323,16 +323,17 @@ namespace UnityEngine
         static void Triggers()
         {
             List<Collider> all = Live<Collider>().Where(c => c.Live).ToList();
+            bool[] moves = all.Select(Moves).ToArray();
             var now = new HashSet<Tuple<Collider, Collider>>();
             for (int i = 0; i < all.Count; i++)
             {
                 Collider a = all[i];
-                if (!Moves(a)) continue;
+                if (!moves[i]) continue;
                 Vector3 amin = a.Min, amax = a.Max;
                 for (int j = 0; j < all.Count; j++)
                 {
                     Collider b = all[j];
-                    if (j == i || (j < i && Moves(b)) || b.gameObject == a.gameObject) continue;
+                    if (j == i || (j < i && moves[j]) || b.gameObject == a.gameObject) continue;
                     Vector3 bmin = b.Min, bmax = b.Max;
                     if (amin.x > bmax.x || bmin.x > amax.x || amin.y > bmax.y || bmin.y > amax.y || amin.z > bmax.z || bmin.z > amax.z)
                         continue;
