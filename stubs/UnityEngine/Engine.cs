@@ -354,15 +354,20 @@ namespace UnityEngine
                 doomed.Remove(d);
                 DestroyNow(d.Key);
             }
-            objects.RemoveAll(o => o.destroyed);
-            behaviours.RemoveAll(b => b.destroyed);
-            invokes.RemoveAll(p => p.target.destroyed);
+            Prune();
             if (pendingLevel >= 0)
             {
                 int level = pendingLevel;
                 pendingLevel = -1;
                 LoadNow(level);
             }
+        }
+
+        static void Prune()
+        {
+            objects.RemoveAll(o => o.destroyed);
+            behaviours.RemoveAll(b => b.destroyed);
+            invokes.RemoveAll(p => p.target.destroyed);
         }
 
         internal static void RequestLevel(int index, string label)
@@ -377,9 +382,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in objects.ToArray())
                 if (!go.destroyed && go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);
-            objects.RemoveAll(o => o.destroyed);
-            behaviours.RemoveAll(b => b.destroyed);
-            invokes.RemoveAll(p => p.target.destroyed);
+            Prune();
             contacts.Clear();
             Application.loadedLevelName = sceneNames[index];
             building++;
