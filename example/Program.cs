@@ -198,6 +198,10 @@ public static class Program
         {
             line += ", audio " + (go.audio.isPlaying ? "playing" : "stopped") + (go.audio.mute ? " muted" : "");
         }
+        if (go.GetComponent<ParticleSystem>() != null)
+        {
+            line += ", particles " + go.GetComponent<ParticleSystem>().particleCount;
+        }
         if (go.animation != null)
         {
             string[] playing = go.animation.Cast<AnimationState>().Where(s => go.animation.IsPlaying(s.name)).Select(s => s.name).ToArray();
