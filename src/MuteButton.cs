@@ -22,6 +22,7 @@ public class MuteButton : MonoBehaviour {
         string scene = Application.loadedLevelName;
 
         GlobalOptions.muted = !GlobalOptions.muted;
+        GlobalOptions.SaveSettings();
 
         renderer.material = mats[GlobalOptions.muted ? 1 : 0];
 

@@ -33,6 +33,7 @@ public class SoundButton : MonoBehaviour
 						tex.enabled=true;
 						GlobalOptions.muted=true;
 					}
+					GlobalOptions.SaveSettings();
 				}
 			}
 		}

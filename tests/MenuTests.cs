@@ -82,8 +82,10 @@ public class MenuTests
         p.Run("tap SoundButton");
         Assert.True(GlobalOptions.muted);
         Assert.True(Find("SoundOff").GetComponent<GUITexture>().enabled);
+        Assert.Equal(1, PlayerPrefs.GetInt("Mute"));
         p.Run("tap SoundButton");
         Assert.False(GlobalOptions.muted);
+        Assert.Equal(0, PlayerPrefs.GetInt("Mute"));
         Assert.False(Find("SoundOff").GetComponent<GUITexture>().enabled);
 
         float z = Find("Decoration").transform.localEulerAngles.z;

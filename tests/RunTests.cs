@@ -304,8 +304,10 @@ public class RunTests
         Assert.All(sources, s => Assert.True(Find(s).GetComponent<AudioSource>().mute));
         p.Run("tap MuteButton");
         Assert.All(sources, s => Assert.False(Find(s).GetComponent<AudioSource>().mute));
+        Assert.Equal(0, PlayerPrefs.GetInt("Mute"));
         p.Run("tap MuteButton");
         Assert.All(sources, s => Assert.True(Find(s).GetComponent<AudioSource>().mute));
+        Assert.Equal(1, PlayerPrefs.GetInt("Mute"));
     }
 
     [Fact]
