@@ -198,9 +198,10 @@ public static class Program
         {
             line += ", audio " + (go.audio.isPlaying ? "playing" : "stopped") + (go.audio.mute ? " muted" : "");
         }
-        if (go.GetComponent<ParticleSystem>() != null)
+        ParticleSystem particles = go.GetComponent<ParticleSystem>();
+        if (particles != null)
         {
-            line += ", particles " + go.GetComponent<ParticleSystem>().particleCount;
+            line += ", particles " + particles.particleCount;
         }
         if (go.animation != null)
         {
