@@ -163,7 +163,9 @@ public static class Game
 
         GameObject freeGold = Gui("FreeGold", null, 0.5f, 0.6f, 0.6f, 0.5f);
         freeGold.AddComponent<GUIText>().text = "Free gold";
-        freeGold.AddComponent<FreeGold>().exit = Gui("FreeGoldClose", freeGold.transform, 0.77f, 0.8f, 0.05f, 0.08f).GetComponent<GUITexture>();
+        GameObject close = Gui("FreeGoldClose", freeGold.transform, 0.77f, 0.8f, 0.05f, 0.08f);
+        close.AddComponent<FreeGoldExit>();
+        freeGold.AddComponent<FreeGold>().exit = close.GetComponent<GUITexture>();
 
         Exchange[] types = { Exchange.GOLDTODIAMOND, Exchange.DIAMONDTOGOLD, Exchange.GOLDTOAPPLE, Exchange.GOLDTOCOCONUTS };
         string[] names = { "ExGoldToDiamond", "ExDiamondToGold", "ExGoldToApple", "ExGoldToCoconuts" };
@@ -264,7 +266,7 @@ public static class Game
         return script;
     }
 
-    static void Level(int n)
+    public static void Level(int n)
     {
         // The track: points named "000".."023" so that sorting by name gives running order.
         Transform track = Obj("Track", null, 0, 0, 0).transform;

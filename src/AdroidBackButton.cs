@@ -13,10 +13,10 @@ public class AdroidBackButton : MonoBehaviour
 	void Update()
 	{
 
-		// GetKey fires on every frame the key is held, so the chosen action can repeat.
+		// GetKeyDown fires once a press, so the chosen action runs once however long the key is held.
 		if(Application.platform == RuntimePlatform.Android)
 		{
-			if (Input.GetKey(KeyCode.Escape))
+			if (Input.GetKeyDown(KeyCode.Escape))
 			{
 				switch (action) {
 				case "back":

@@ -6,8 +6,8 @@ public class ExitAndLevel : MonoBehaviour {
 	void Update () {
 		if(Application.platform == RuntimePlatform.Android)
 		{
-			// Repeats every frame the key is held.
-			if (Input.GetKey(KeyCode.Escape))
+			// Once a press, however long the key is held.
+			if (Input.GetKeyDown(KeyCode.Escape))
 			{
 				contol.Invoke("BackToMainAction", 0.0f);
 			}

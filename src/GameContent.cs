@@ -310,9 +310,8 @@ public class GameContent {
 		
 		// Seconds are set to 0 because only minutes were saved.
 		System.DateTime lastd = new System.DateTime(dIVals[0],dIVals[1],dIVals[2],dIVals[3],dIVals[4],0);
-		// Whole minutes since the last save; a clock moved back gives a negative value, which
-		// raises hunger.
-		int diff = (int)(MyDate - lastd).TotalMinutes;
+		// Whole minutes since the last save; a clock moved back counts as none.
+		int diff = System.Math.Max(0, (int)(MyDate - lastd).TotalMinutes);
 		
 		Debug.Log("Time since last launch: " + diff);
 		

@@ -79,9 +79,8 @@ public class GameController : MonoBehaviour
                     break;
 
             }
-
-            fader = uiControl.fader;
         }
+        fader = uiControl.fader;
 
         uiControl.Init(this);
         uiControl.goldTM.text = GameContent.gold.ToString();

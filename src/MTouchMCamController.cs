@@ -54,7 +54,7 @@ public class MTouchMCamController : MonoBehaviour {
 			if(t.phase.Equals(TouchPhase.Ended)||t.phase.Equals(TouchPhase.Canceled)){
 				if(managedTouches.ContainsKey(t.fingerId)){
 					managedObject = (GameObject)managedTouches[t.fingerId];
-					managedObject.SendMessage("TouchUp");
+					if(managedObject) managedObject.SendMessage("TouchUp");
 					managedTouches.Remove(t.fingerId);	
 				}
 			} else if(t.phase.Equals(TouchPhase.Moved)) {

@@ -7,6 +7,7 @@ public class TrackController : MonoBehaviour
     /// </summary>
     int currentTrack = 1;
     int oldTrack; // potrzebna do animacjicia³a
+    bool bongoCaught; // the catch that Start clears, kept for PlayAction's event
 
     //poszczegolne klasy animacji
     public Animation moveAnim;
@@ -122,6 +123,7 @@ public class TrackController : MonoBehaviour
 
         // A caught bongo spins the globe one step forward shortly after the scene opens, and the
         // flag is cleared so it happens once.
+        bongoCaught = GameContent.bongoCatch;
         if (GameContent.bongoCatch)
         {
             GameContent.bongoCatch = false;
@@ -244,7 +246,7 @@ public class TrackController : MonoBehaviour
         GameContent.lastPlayedLevel = currentTrack;
 
         // sluzy wyslania informacji do sprawdzania pocz¹tkowych ustawieñ dla poziomu
-        if(GameContent.bongoCatch)
+        if(bongoCaught)
             isBongoColected = "have";
 	  else
 	     isBongoColected = "haven't";

@@ -116,9 +116,19 @@ public class MenuTests
 
         p.Run("tap MuteButton");
         Assert.True(Find("GameMenuMusic").GetComponent<AudioSource>().mute);
+
+        // A held object destroyed before its finger lifts leaves the next touch of that finger working.
+        Touch(TouchPhase.Began);
+        UnityEngine.Object.DestroyImmediate(Find("diamonds3"));
+        Touch(TouchPhase.Ended);
+        p.Run("tap GoldToDiamond");
+        Assert.DoesNotContain("Exception", p.Log);
+
         p.Run("tap ShopBack");
         Assert.False(Active("Market"));
-        p.Run("back", "wait 1.1");
+        HoldBack(3);
+        Assert.Single(Find("FaderPlane").GetComponentsInChildren<iTween>());
+        p.Run("wait 1.1");
         Assert.Equal("MainMenu", Application.loadedLevelName);
     }
 
@@ -152,6 +162,7 @@ public class MenuTests
 
         p.Run("tap FreeGoldClose");
         Assert.True(Active("Camera animal") && Active("Camera hairs"));
+        Assert.DoesNotContain("NullReferenceException", p.Log);
         Assert.Null(Find("FreeGold"));
 
         p.Run("tap ExDiamondToGold", "tap ExGoldToCoconuts");

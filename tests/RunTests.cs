@@ -98,6 +98,15 @@ public class RunTests
         Assert.Equal(-1.75f, Lane);
         p.Run("swipe right", "wait 0.2");
         Assert.Equal(1.75f, Lane);
+
+        // A held object destroyed before its finger lifts leaves that finger free for the next swipe.
+        GameObject area = Find("SwipeArea");
+        (Object.Instantiate(area) as GameObject).transform.position = area.transform.position;
+        Touch(TouchPhase.Began);
+        Object.DestroyImmediate(area);
+        Touch(TouchPhase.Ended);
+        p.Run("swipe left", "wait 0.2");
+        Assert.Equal(-1.75f, Lane);
     }
 
     [Fact]
@@ -289,9 +298,23 @@ public class RunTests
         p.Run("tap HideUpgradesAction");
         Assert.False(Active("UpgradeOverlay"));
 
-        p.Run("back", "wait 1.1");
+        HoldBack(3);
+        p.Run("wait 1.1");
         Assert.Equal("GameMenu", Application.loadedLevelName);
-        Assert.Contains("[Flurry] BackToMainMenu", p.Log);
+        Assert.Equal(1, p.Count("[Flurry] BackToMainMenu"));
+    }
+
+    [Fact]
+    public void ALevelWithItsUIAlreadyInTheSceneStillFadesBackToTheGameMenu()
+    {
+        using var p = new Play();
+        Host.AddScene("level 1 with its UI", () =>
+        {
+            Game.Level(1);
+            One<GameController>().uiControl = (Object.Instantiate(Resources.Load("Prefabs/UI/UICam169")) as GameObject).GetComponent<UIController>();
+        });
+        p.Run("load level 1 with its UI", "wait 1.2", "back", "wait 1.1");
+        Assert.Equal("GameMenu", Application.loadedLevelName);
     }
 
     [Fact]

@@ -40,6 +40,7 @@ namespace UnityEngine
             pendingKeys.Clear();
             Input.current = new Touch[0];
             Input.held.Clear();
+            Input.before.Clear();
             Input.multiTouchEnabled = true;
             Time.timeScale = 1;
             Time.time = Time.deltaTime = Time.realtimeSinceStartup = 0;
@@ -278,6 +279,7 @@ namespace UnityEngine
             Time.realtimeSinceStartup += Step;
             Input.current = pendingTouches;
             pendingTouches = new Touch[0];
+            Input.before = Input.held;
             Input.held = pendingKeys;
             pendingKeys = new HashSet<KeyCode>();
 

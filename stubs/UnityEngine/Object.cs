@@ -37,6 +37,11 @@ namespace UnityEngine
         public static Object[] FindSceneObjectsOfType(Type type) { return Engine.FindOfType(type); }
     }
 
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
+    }
+
     public enum PrimitiveType { Plane }
 
     public sealed class GameObject : Object
@@ -121,8 +126,12 @@ namespace UnityEngine
             foreach (Transform child in transform.children.ToArray()) child.gameObject.Collect(type, includeInactive, add);
         }
 
-        public void SendMessage(string methodName) { Engine.Send(this, methodName, null, true); }
-        public void SendMessage(string methodName, object value) { Engine.Send(this, methodName, value, true); }
+        public void SendMessage(string methodName) { SendMessage(methodName, null); }
+        public void SendMessage(string methodName, object value)
+        {
+            if (destroyed) throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
+            Engine.Send(this, methodName, value, true);
+        }
 
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }

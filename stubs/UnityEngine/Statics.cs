@@ -68,11 +68,13 @@ namespace UnityEngine
     {
         internal static Touch[] current = new Touch[0];
         internal static HashSet<KeyCode> held = new HashSet<KeyCode>();
+        internal static HashSet<KeyCode> before = new HashSet<KeyCode>();
         public static bool multiTouchEnabled = true;
         public static Touch[] touches { get { return (Touch[])current.Clone(); } }
         public static int touchCount { get { return current.Length; } }
         public static Touch GetTouch(int index) { return current[index]; }
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return held.Contains(key) && !before.Contains(key); }
     }
 
     public static class Physics
