@@ -126,7 +126,7 @@ public class MenuTests
 
         p.Run("tap ShopBack");
         Assert.False(Active("Market"));
-        HoldBack(3);
+        p.Run("back", "back", "back"); // one frame each: the key held for three frames
         Assert.Single(Find("FaderPlane").GetComponentsInChildren<iTween>());
         p.Run("wait 1.1");
         Assert.Equal("MainMenu", Application.loadedLevelName);

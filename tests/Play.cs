@@ -62,16 +62,6 @@ public sealed class Play : IDisposable
         Host.Step();
     }
 
-    // The device's back key held down for that many frames.
-    public static void HoldBack(int frames)
-    {
-        for (int i = 0; i < frames; i++)
-        {
-            Host.HoldKey(KeyCode.Escape);
-            Host.Step();
-        }
-    }
-
     public void Dispose()
     {
         Console.SetOut(console);

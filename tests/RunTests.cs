@@ -298,8 +298,7 @@ public class RunTests
         p.Run("tap HideUpgradesAction");
         Assert.False(Active("UpgradeOverlay"));
 
-        HoldBack(3);
-        p.Run("wait 1.1");
+        p.Run("back", "back", "back", "wait 1.1"); // the key held for three frames
         Assert.Equal("GameMenu", Application.loadedLevelName);
         Assert.Equal(1, p.Count("[Flurry] BackToMainMenu"));
     }
