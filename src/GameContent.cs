@@ -50,7 +50,7 @@ public class GameContent {
 	{
 	    // Width over height, so landscape gives values above 1, for example 1920/1080 = 1.78,
 	    // which matches 16:9.
-	    float ratio = (float)Screen.width / (float)Screen.height;
+	    float ratio = (float)Screen.width / Screen.height;
 	    
 	    // Each ratio is accepted within plus or minus 0.05, so 1.30 to 1.38 counts as 4:3.
 	    if (ratio > 4.0f / 3.0f - 0.05f && ratio < 4.0f / 3.0f + 0.05f)

@@ -32,7 +32,7 @@ public class InsideExchange : MonoBehaviour
                             }
                             else
                             {
-                                GameObject go = (GameObject)Instantiate((GameObject) Resources.Load("Prefabs/infobox"));
+                                GameObject go = (GameObject)Instantiate(Resources.Load("Prefabs/infobox"));
                                 go.guiText.text = "diamonds";
                             }
                             break;
@@ -44,7 +44,7 @@ public class InsideExchange : MonoBehaviour
                             }
                             else
                             {
-                                GameObject go = (GameObject)Instantiate((GameObject) Resources.Load("Prefabs/infobox"));
+                                GameObject go = (GameObject)Instantiate(Resources.Load("Prefabs/infobox"));
                                 go.guiText.text = "gold";
                             }
                             break;
@@ -57,7 +57,7 @@ public class InsideExchange : MonoBehaviour
                             }
                             else
                             {
-                                GameObject go = (GameObject)Instantiate((GameObject) Resources.Load("Prefabs/infobox"));
+                                GameObject go = (GameObject)Instantiate(Resources.Load("Prefabs/infobox"));
                                 go.guiText.text = "gold";
                             }
                             break;
@@ -69,7 +69,7 @@ public class InsideExchange : MonoBehaviour
                             }
                             else
                             {
-                                GameObject go = (GameObject)Instantiate((GameObject) Resources.Load("Prefabs/infobox"));
+                                GameObject go = (GameObject)Instantiate(Resources.Load("Prefabs/infobox"));
                                 go.guiText.text = "gold";
                             }
                             break;

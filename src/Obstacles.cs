@@ -238,7 +238,7 @@ public class Obstacles : MonoBehaviour
 					ob.transform.parent = go.transform;
 					ob.transform.localPosition = control.LaneOffset (randomLane);
 					// Keeps the prefab's x tilt, takes yaw from rotationOffset and zeroes roll.
-					ob.transform.localEulerAngles = new Vector3 (ob.transform.localEulerAngles.x, (float)obstacle_i.rotationOffset, 0f);
+					ob.transform.localEulerAngles = new Vector3 (ob.transform.localEulerAngles.x, obstacle_i.rotationOffset, 0f);
 				}
 			}
 		}

@@ -5,7 +5,7 @@ public class StartScene : MonoBehaviour {
     {
         // Keeps the screen awake, loads saved game data, then opens MainMenu after 1.5 seconds.
         Application.targetFrameRate = 40;
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		Invoke("LoadMain", 1.5f);
         GameContent.Load();
         enabled = false;
