@@ -299,8 +299,7 @@ public class GameContent {
 			5,
 			true,true,(AnimalState)PlayerPrefs.GetInt("GORILLA_State")));
 		
-		System.DateTime MyDate=new System.DateTime();
-	   	MyDate=System.DateTime.Now;
+		System.DateTime MyDate=System.DateTime.Now;
 		
 		string lastDate=PlayerPrefs.GetString("LastDate");
 		string[] dVals = lastDate.Split('.');
