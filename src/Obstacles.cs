@@ -19,7 +19,7 @@ public class Obstacles : MonoBehaviour
 	private int j;
 	private bool diamondGenerated;
 	private bool bongoGenerated;
-	private bool apple_g;
+	private bool appleGenerated;
 
 	public GameController control;
 
@@ -180,13 +180,13 @@ public class Obstacles : MonoBehaviour
 				int randomItem = UnityEngine.Random.Range (0, 100);
 				GameObject item;
 				
-				if (randomItem == 1 && !apple_g)
+				if (randomItem == 1 && !appleGenerated)
                 {
 					int randomLane = UnityEngine.Random.Range (0, 4);
 					item = (GameObject)Instantiate(items[2]);
 					item.transform.parent = go.transform;
 					item.transform.localPosition = control.LaneOffset(randomLane);
-					apple_g = true;
+					appleGenerated = true;
 				}
                 else
 				if (randomItem < 5)
