@@ -148,7 +148,7 @@ public class TrackController : MonoBehaviour
         // Wraps around: forward from 7 goes to 1, back from 1 goes to 7.
         if (forward)
         {
-            if (currentTrack + 1 > 7)
+            if (currentTrack + 1 > GameContent.levelsCount)
                 currentTrack = 1; 
             else
                 currentTrack++;
@@ -156,7 +156,7 @@ public class TrackController : MonoBehaviour
         else
         {
             if (currentTrack - 1 < 1)
-                currentTrack = 7;
+                currentTrack = GameContent.levelsCount;
             else
                 currentTrack--;
         }
