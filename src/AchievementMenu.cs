@@ -6,11 +6,11 @@ using UnityEngine;
 /// </summary>
 public static class AchievementMenu
 {
-    static bool[] finished = new bool[7];
+    static bool[] finished = new bool[GameContent.levelsCount];
 
     public static void New()
     {
-        finished = new bool[7];
+        finished = new bool[GameContent.levelsCount];
     }
 
     public static void Load()
