@@ -69,7 +69,7 @@ public static class Game
         Host.AddScene("TrackMenu", TrackMenu);
         Host.AddScene("Tutorial", Tutorial);
         Host.AddScene("Bongo", Bongo);
-        for (int n = 1; n <= 7; n++)
+        for (int n = 1; n <= GameContent.levelsCount; n++)
         {
             int level = n;
             Host.AddScene("level " + n, () => Level(level));
@@ -193,17 +193,17 @@ public static class Game
         tc.coconutTM = Text("Coconuts", tco.transform, 3, 4.5f, "0");
 
         List<AnimationClip> moves = new List<AnimationClip>();
-        for (int a = 1; a <= 7; a++)
+        for (int a = 1; a <= GameContent.levelsCount; a++)
         {
-            int b = a % 7 + 1;
+            int b = a % GameContent.levelsCount + 1;
             moves.Add(Clip(a + "-" + b, 1));
             moves.Add(Clip(b + "-" + a, 1));
         }
         GameObject globe = Mesh("Globe", null, 0, 0, 5);
         globe.transform.localScale = new Vector3(3, 3, 3);
         tc.moveAnim = Anim(globe, moves.ToArray());
-        tc.bongoRenderers = new Renderer[7];
-        for (int i = 0; i < 7; i++)
+        tc.bongoRenderers = new Renderer[GameContent.levelsCount];
+        for (int i = 0; i < GameContent.levelsCount; i++)
         {
             tc.bongoRenderers[i] = Mesh("BongoBubble" + (i + 1), globe.transform, 0, 0.5f, 0).renderer;
             tc.bongoRenderers[i].enabled = false;
